@@ -9,8 +9,8 @@ public class NewBehaviourScript : MonoBehaviour {
 
     public void Update() {
         // Levels are found by name "Level N", so scene objects must follow that pattern; a missing
-        // one makes Find return null and the next call throws. The V branch stops at 5; the C
-        // branch allows stepping down to 0.
+        // one makes Find return null and the next call throws. The V branch stops at 5 and the C
+        // branch at 1.
         if ( Input.GetKeyUp(KeyCode.V) && levelNumber < 5 ) {
             Debug.Log( "Start key released" );
             GameObject levelOff = GameObject.Find( "Level " + levelNumber );
@@ -25,7 +25,7 @@ public class NewBehaviourScript : MonoBehaviour {
             Debug.Log( "Turned on level " + levelNumber );
         }
 
-        if ( Input.GetKeyUp(KeyCode.C) && levelNumber > 0 ) {
+        if ( Input.GetKeyUp(KeyCode.C) && levelNumber > 1 ) {
             Debug.Log( "Select key released" );
             GameObject levelOff = GameObject.Find( "Level " + levelNumber );
             levelOff.SetActiveRecursively( false );
