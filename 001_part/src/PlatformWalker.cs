@@ -339,6 +339,10 @@ public class PlatformWalker : MonoBehaviour {
       Debug.Log(Time.time);
       Destroy(hit.gameObject);
     }
+
+    // A solid under the character carries it while it moves.
+    if (hit.normal.y > 0.5f)
+      activePlatform = hit.gameObject.transform;
   }
 
   /// <summary>

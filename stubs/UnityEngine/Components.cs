@@ -71,6 +71,7 @@ namespace UnityEngine {
 
   public class ControllerColliderHit {
     public GameObject gameObject;
+    public Vector3 normal;
   }
 
   public class CharacterController : Collider {
@@ -94,7 +95,9 @@ namespace UnityEngine {
             position[axis] = solid.transform.position[axis] - Mathf.Sign(motion[axis]) * (transform.localScale[axis] + solid.transform.localScale[axis]) / 2;
             transform.position = position;
             flags |= axis == 0 ? CollisionFlags.CollidedSides : motion.y > 0 ? CollisionFlags.CollidedAbove : CollisionFlags.CollidedBelow;
-            hits.Add(new ControllerColliderHit { gameObject = solid.gameObject });
+            Vector3 normal = Vector3.zero;
+            normal[axis] = -Mathf.Sign(motion[axis]);
+            hits.Add(new ControllerColliderHit { gameObject = solid.gameObject, normal = normal });
           }
       }
       isGrounded = (flags & CollisionFlags.CollidedBelow) != 0;
