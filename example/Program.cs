@@ -41,7 +41,8 @@ public static class Program {
 
   // Levels 1 to 23 side by side in one place, each with its own ground; only Level 1's children
   // are on. In Level 1, on the right: a brick and the Spawner and Goal triggers overhead, where a
-  // jump reaches, then a Goomba on patrol; on the left, Lava.
+  // jump reaches, then a Goomba on patrol; on the left, a
+  // low platform moving to and fro, then Lava.
   public static void Build (bool secondPart) {
     Engine.Clear();
     levelChanger.levelNumber = 1;
@@ -62,7 +63,11 @@ public static class Program {
     patrol.movementSpeed = 0.5f;
     patrol.minimum = 6.5f;
     patrol.maximum = 8.5f;
-    Box("Lava", -4, 0.5f, 1, 1, true, level1);
+    moveGoomba carrier = Box("Platform", -2.5f, 0.25f, 2, 0.5f, false, level1).AddComponent<moveGoomba>();
+    carrier.movementSpeed = 0.5f;
+    carrier.minimum = -3.5f;
+    carrier.maximum = -1.75f;
+    Box("Lava", -5.5f, 0.5f, 1, 1, true, level1);
 
     GameObject spawn = Make("Spawn Point", 0, 0.5f, null);
     GameObject mario = Make("Mario 0", 0, 0.5f, null);
