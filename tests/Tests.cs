@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -24,11 +23,16 @@ public abstract class SceneTest {
   protected string Output { get { return output.ToString(); } }
 
   protected int Count (string text) {
-    return Regex.Matches(Output, Regex.Escape(text)).Count;
+    return Output.Split(text).Length - 1;
   }
 
   protected static Vector3 At (string name) {
     return GameObject.Find(name).transform.position;
+  }
+
+  // The level whose ground is on.
+  protected static string LevelOn {
+    get { return GameObject.Find("Ground").transform.parent.gameObject.name; }
   }
 
   protected static PlatformWalker Mario {
@@ -152,18 +156,18 @@ public class JobTests : SceneTest {
     Assert.Equal(1, levelChanger.levelNumber);
     Type("100");
     Assert.Equal(2, levelChanger.levelNumber);
-    Assert.Equal("Level 2", GameObject.Find("Ground").transform.parent.gameObject.name);
+    Assert.Equal("Level 2", LevelOn);
   }
 
   [Fact]
   public void LevelChangerSwitchesLevels () {
     Type("1 V", "1");
     Assert.Equal(2, levelChanger.levelNumber);
-    Assert.Equal("Level 2", GameObject.Find("Ground").transform.parent.gameObject.name);
+    Assert.Equal("Level 2", LevelOn);
     Assert.Contains("Turned off level 1\nTurned on level 2", Output.Replace("\r", ""));
     Type("1 C", "1");
     Assert.Equal(1, levelChanger.levelNumber);
-    Assert.Equal("Level 1", GameObject.Find("Ground").transform.parent.gameObject.name);
+    Assert.Equal("Level 1", LevelOn);
   }
 
   [Fact]
@@ -171,11 +175,11 @@ public class JobTests : SceneTest {
     Program.Build(true);
     Type("1 C", "1");
     Assert.Equal(1, Script<NewBehaviourScript>("Level Changer").levelNumber);
-    Assert.Equal("Level 1", GameObject.Find("Ground").transform.parent.gameObject.name);
+    Assert.Equal("Level 1", LevelOn);
     for (int i = 0; i < 6; i++)
       Type("1 V", "1");
     Assert.Equal(5, Script<NewBehaviourScript>("Level Changer").levelNumber);
-    Assert.Equal("Level 5", GameObject.Find("Ground").transform.parent.gameObject.name);
+    Assert.Equal("Level 5", LevelOn);
     Assert.DoesNotContain("Exception", Output);
   }
 
