@@ -41,8 +41,7 @@ public static class Program {
 
   // Levels 1 to 23 side by side in one place, each with its own ground; only Level 1's children
   // are on. In Level 1, on the right: a brick and the Spawner and Goal triggers overhead, where a
-  // jump reaches, then a Goomba on patrol; on the left, a
-  // low platform moving to and fro, then Lava.
+  // jump reaches, then a Goomba on patrol; on the left, a low platform moving to and fro, then Lava.
   public static void Build (bool secondPart) {
     Engine.Clear();
     levelChanger.levelNumber = 1;
