@@ -20,11 +20,15 @@ public class moveGoomba : MonoBehaviour
 	public void Update()
 	{
 		transform.position = new Vector3(transform.position.x + movementSpeed * movementDirection * Time.deltaTime, transform.position.y, transform.position.z);
-		// Direction flips once it passes a limit; with both limits zero it reverses every frame
-		// near x = 0.
-		if (transform.position.x < minimum || transform.position.x > maximum)
+		// Past a limit, direction turns back toward the range, however far a long frame took it;
+		// with both limits zero it reverses every frame near x = 0.
+		if (transform.position.x < minimum)
 		{
-			movementDirection = movementDirection * -1;
+			movementDirection = Math.Abs(movementDirection);
+		}
+		else if (transform.position.x > maximum)
+		{
+			movementDirection = -Math.Abs(movementDirection);
 		}
 	}
 	public void Main()
