@@ -94,7 +94,7 @@ public class PlatformWalker : MonoBehaviour {
 
       // Choose target speed
       // We want to support analog input but make sure you cant walk faster diagonally than just forward or sideways
-      float targetSpeed = Mathf.Clamp(h, -1 * 1, 1);
+      float targetSpeed = Mathf.Clamp(h, -1, 1);
 
       if (Input.GetButton("Run") && canControl) {
         targetSpeed *= movement.runSpeed;
@@ -106,11 +106,10 @@ public class PlatformWalker : MonoBehaviour {
       movement.speed = Mathf.Lerp(movement.speed, Mathf.Abs(targetSpeed), curSmooth);
 
       //This is horizontal movement
-      float Animation = 0.5f;
       // Momentum follows at half the rate of speed. With speedSmoothing 10 at 0.02 s per frame,
       // speed lerps by 0.2 and momentum by 0.1. Momentum keeps the sign of targetSpeed, while
       // speed uses its magnitude.
-      curSmooth *= Animation;
+      curSmooth *= 0.5f;
       movement.momentum = Mathf.Lerp(movement.momentum, targetSpeed, curSmooth);
       movement.hangTime = 0.0f;
     }
@@ -131,8 +130,7 @@ public class PlatformWalker : MonoBehaviour {
   /// </summary>
   public void FixedUpdate () {
     Vector3 transformPosition = transform.position;
-    int f = 0;
-    transformPosition.z = f;
+    transformPosition.z = 0;
     transform.position = transformPosition;
   }
 
@@ -177,12 +175,12 @@ public class PlatformWalker : MonoBehaviour {
       // On the ground a small downward speed is kept so the controller keeps detecting ground
       // contact.
       if (controller.isGrounded)
-        movement.verticalSpeed = movement.gravity * -1 * Time.deltaTime;
+        movement.verticalSpeed = -movement.gravity * Time.deltaTime;
       else
         movement.verticalSpeed -= movement.gravity * Time.deltaTime;
 
       // Make sure we don't fall any faster than maxFallSpeed. This gives our character a terminal velocity.
-      movement.verticalSpeed = Mathf.Max(movement.verticalSpeed, movement.maxFallSpeed * -1);
+      movement.verticalSpeed = Mathf.Max(movement.verticalSpeed, -movement.maxFallSpeed);
     }
   }
 
@@ -248,14 +246,14 @@ public class PlatformWalker : MonoBehaviour {
     if (movement.momentum > 1.25f)
       movement.momentum = 1.25f;
 
-    if (movement.momentum < (1.25f * -1))
-      movement.momentum = (1.25f * -1);
+    if (movement.momentum < -1.25f)
+      movement.momentum = -1.25f;
 
     if (movement.inAirVelocity.x > 1.25f)
       movement.inAirVelocity.x = 1.25f;
 
-    if (movement.inAirVelocity.x < (1.25f * -1))
-      movement.inAirVelocity.x = (1.25f * -1);
+    if (movement.inAirVelocity.x < -1.25f)
+      movement.inAirVelocity.x = -1.25f;
 
     // Order matters. ApplyJumping runs after ApplyGravity so a jump speed replaces the grounded
     // downward speed this frame.
@@ -385,8 +383,7 @@ public class PlatformWalker : MonoBehaviour {
       audio.clip = (AudioClip)((Object[])myClips)[22];
       audio.Play();
       yield return new WaitForSeconds(6);
-      GameObject levelObject;
-      levelObject = GameObject.Find("Level " + levelChanger.levelNumber);
+      GameObject levelObject = GameObject.Find("Level " + levelChanger.levelNumber);
       // Children are disabled but the root stays active, so GameObject.Find can locate it by name
       // again.
       levelObject.SetActiveRecursively(false);
