@@ -12,31 +12,27 @@ public class levelChanger : MonoBehaviour {
     // V advances and C goes back, staying within levels 1 to 23.
     if (Input.GetKeyUp(KeyCode.V) && levelNumber < 23) {
       Debug.Log("Start key released");
-      GameObject levelOldObject;
-      levelOldObject = GameObject.Find("Level " + levelNumber);
+      GameObject levelOldObject = GameObject.Find("Level " + levelNumber);
       // The old root stays active so GameObject.Find, which sees only active objects, can find it
       // when returning.
       levelOldObject.SetActiveRecursively(false);
       levelOldObject.active = true;
       Debug.Log("Turned off level " + levelNumber);
       levelNumber++;
-      GameObject levelNewObject;
-      levelNewObject = GameObject.Find("Level " + levelNumber);
+      GameObject levelNewObject = GameObject.Find("Level " + levelNumber);
       levelNewObject.SetActiveRecursively(true);
       Debug.Log("Turned on level " + levelNumber);
     }
 
     if (Input.GetKeyUp(KeyCode.C) && levelNumber > 1) {
       Debug.Log("Start key released");
-      GameObject levelOldObject2;
-      levelOldObject2 = GameObject.Find("Level " + levelNumber);
-      levelOldObject2.SetActiveRecursively(false);
-      levelOldObject2.active = true;
+      GameObject levelOldObject = GameObject.Find("Level " + levelNumber);
+      levelOldObject.SetActiveRecursively(false);
+      levelOldObject.active = true;
       Debug.Log("Turned off level " + levelNumber);
       levelNumber--;
-      GameObject levelNewObject2;
-      levelNewObject2 = GameObject.Find("Level " + levelNumber);
-      levelNewObject2.SetActiveRecursively(true);
+      GameObject levelNewObject = GameObject.Find("Level " + levelNumber);
+      levelNewObject.SetActiveRecursively(true);
       Debug.Log("Turned on level " + levelNumber);
     }
   }
