@@ -6,9 +6,8 @@ public class hitBrick : MonoBehaviour {
   /// Each call shifts the object one unit toward negative x.
   /// </summary>
   public void Main () {
-    float xPos = transform.position.x - 1;
-    Vector3 v = transform.position;
-    v.x = xPos;
-    transform.position = v;
+    Vector3 position = transform.position;
+    position.x -= 1;
+    transform.position = position;
   }
 }

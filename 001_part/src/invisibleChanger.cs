@@ -8,8 +8,7 @@ public class invisibleChanger : MonoBehaviour {
   /// Applied every frame, so toggling invisiLevel takes effect on the next frame.
   /// </summary>
   public void Update () {
-    bool isTrue = true;
-    if (invisiLevel == isTrue)
+    if (invisiLevel)
       GameObject.Find("Level").renderer.enabled = false;
     else
       GameObject.Find("Level").renderer.enabled = true;
