@@ -22,19 +22,19 @@ public class marioAnimation : MonoBehaviour
 
 	public void Update()
 	{
-		GameObject gameObject = GameObject.FindWithTag("Player");
+		GameObject player = GameObject.FindWithTag("Player");
 		// Checks run in priority order: death and jump override skid, skid overrides run or walk.
-		if (gameObject.GetComponent<PlatformWalker>().marioDead)
+		if (player.GetComponent<PlatformWalker>().marioDead)
 			SetSpriteAnimation(8, 4, marioTurn, 7, 1, 1);
-		else if (gameObject.GetComponent<PlatformWalker>().marioJumping)
+		else if (player.GetComponent<PlatformWalker>().marioJumping)
 			SetSpriteAnimation(8, 4, marioTurn, 6, 1, 1);
-		else if (gameObject.GetComponent<PlatformWalker>().marioMomentum > 0 && gameObject.GetComponent<PlatformWalker>().marioButton < 0)
+		else if (player.GetComponent<PlatformWalker>().marioMomentum > 0 && player.GetComponent<PlatformWalker>().marioButton < 0)
 			SetSpriteAnimation(8, 4, 0, 5, 1, 1);
-		else if (gameObject.GetComponent<PlatformWalker>().marioMomentum < 0 && gameObject.GetComponent<PlatformWalker>().marioButton > 0)
+		else if (player.GetComponent<PlatformWalker>().marioMomentum < 0 && player.GetComponent<PlatformWalker>().marioButton > 0)
 			SetSpriteAnimation(8, 4, 1, 5, 1, 1);
-		else if (Mathf.Abs(gameObject.GetComponent<PlatformWalker>().marioMomentum) > 0.7f)
+		else if (Mathf.Abs(player.GetComponent<PlatformWalker>().marioMomentum) > 0.7f)
 			SetSpriteAnimation(8, 4, GetMarioTurn(), 1, 4, 20);
-		else if (Mathf.Abs(gameObject.GetComponent<PlatformWalker>().marioMomentum) > 0.03f)
+		else if (Mathf.Abs(player.GetComponent<PlatformWalker>().marioMomentum) > 0.03f)
 			SetSpriteAnimation(8, 4, GetMarioTurn(), 1, 4, 15);
 		else
 			SetSpriteAnimation(8, 4, GetMarioTurn(), 0, 1, 1);
@@ -42,11 +42,11 @@ public class marioAnimation : MonoBehaviour
 
 	public int GetMarioTurn()
 	{
-		GameObject gameObject = GameObject.FindWithTag("Player");
+		GameObject player = GameObject.FindWithTag("Player");
 		// Zero direction leaves the last facing, so standing keeps the previous turn.
-		if (gameObject.GetComponent<PlatformWalker>().marioDirection > 0)
+		if (player.GetComponent<PlatformWalker>().marioDirection > 0)
 			marioTurn = 0;
-		if (gameObject.GetComponent<PlatformWalker>().marioDirection < 0)
+		if (player.GetComponent<PlatformWalker>().marioDirection < 0)
 			marioTurn = 1;
 		return marioTurn;
 	}
